@@ -208,7 +208,7 @@ namespace FTM.UI.Places
 			{
                 // Children get no place manager, so they never show children of their own, and
                 // they use the "G" name format.
-                var child = CreateInstance(this, _mainViewModel, place, null);
+                var child = PlaceViewModel.CreateInstance(this, _mainViewModel, place, null);
                 child.NameFormat = "G";
                 Children.Add(child);
 			}
@@ -226,7 +226,7 @@ namespace FTM.UI.Places
 				List<PlaceViewModel> children = new List<PlaceViewModel>();
 				foreach (var placeId in _placeManager.GetPlacesAssociatedWithPerson((int)Person.ID))
 				{
-					var childPlace = CreateInstance(this, _mainViewModel, _placeManager.Get((PlaceID)placeId), null);
+					var childPlace = PlaceViewModel.CreateInstance(this, _mainViewModel, _placeManager.Get((PlaceID)placeId), null);
 					// On cancellation the task returns null rather than a partial list.
 					if (ct.IsCancellationRequested)
 						return null;
