@@ -33,6 +33,11 @@ namespace FTM.UI.Places.Tests
 			Assert.Same(region, places.Get(region.ID));
 			Assert.Equal(3, places.Count);
 			Assert.Equal(new[] { england, london, paris }, ((IFtmPlaceManager)places).DbManager.EnumerateAllObjectsUsingNonMainDbAccessor());
+
+			Assert.Same(france, places.Add("France", 3));
+			Assert.True(france.ID.IsValid);
+			Assert.Same(france, places.Get(france.ID));
+			Assert.Equal(4, places.Count);
 		}
 
 		[Fact]
@@ -51,6 +56,11 @@ namespace FTM.UI.Places.Tests
 			Assert.Equal(new[] { (int)london.ID, (int)york.ID }, data.Places.GetPlacesAssociatedWithPerson(ann.ID));
 			Assert.True(data.Places.PersonHasAssociatedPlaces(john.ID));
 			Assert.False(data.Places.PersonHasAssociatedPlaces(mary.ID));
+			Assert.True(john.HasPlaces);
+			Assert.False(mary.HasPlaces);
+			Assert.Same(john, ann.Spouse);
+			Assert.Equal("1870, York, England", string.Format("{0:d, p}", ann.Marriage));
+			Assert.Null(mary.Marriage);
 		}
 	}
 }
