@@ -24,11 +24,11 @@ namespace PlacesExample
 		public static void Main()
 		{
 			var data = new DataService();
-			IPlace england = data.Places.Add("England", 2635167);
-			IPlace london = data.Places.Add("London, England", 2643743);
+			IPlace england = data.Places.Add("England", 1);
+			IPlace london = data.Places.Add("London, England", 2);
 			IPlace york = data.Places.Add("York, England", -2);
 			IPlace leeds = data.Places.Add("Leeds, England", null);
-			IPlace dover = data.Places.Add("Dover, Kent, England", 2651048);
+			IPlace dover = data.Places.Add("Dover, Kent, England", 3);
 
 			Person ann = data.People.Add("Ann", "Smith");
 			Person john = data.People.Add("John", "Brown");

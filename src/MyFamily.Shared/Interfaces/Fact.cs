@@ -26,7 +26,7 @@ namespace MyFamily.Shared.Interfaces
 		/// <summary>
 		/// Gets what happened.
 		/// </summary>
-		public string Type { get; }
+		internal string Type { get; }
 
 		/// <summary>
 		/// Gets the place, or null.

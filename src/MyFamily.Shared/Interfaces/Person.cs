@@ -59,7 +59,7 @@ namespace MyFamily.Shared.Interfaces
 		/// <summary>
 		/// Gets the relationships, the preferred one first.
 		/// </summary>
-		public List<Relationship> Relationships { get; } = new List<Relationship>();
+		internal List<Relationship> Relationships { get; } = new List<Relationship>();
 
 		/// <summary>
 		/// Gets the person's relationships.

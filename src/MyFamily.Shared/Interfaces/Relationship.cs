@@ -21,12 +21,12 @@ namespace MyFamily.Shared.Interfaces
 		/// <summary>
 		/// Gets one partner.
 		/// </summary>
-		public Person Partner1 { get; }
+		internal Person Partner1 { get; }
 
 		/// <summary>
 		/// Gets the other partner.
 		/// </summary>
-		public Person Partner2 { get; }
+		internal Person Partner2 { get; }
 
 		/// <summary>
 		/// Gets the facts of the relationship.
