@@ -113,9 +113,7 @@ namespace MyFamily.Shared
 		/// <param name="personId">The person's ID.</param>
 		public IEnumerable<int> GetPlacesAssociatedWithPerson(int personId)
 		{
-			IPerson person = _persons.Get(personId);
-			return person.Facts.GetAll()
-				.Concat(person.GetRelationships(false).SelectMany(r => r.Facts.GetAll()))
+			return Person.GetFactsWithRelationships(_persons.Get(personId))
 				.Where(f => f.Place != null)
 				.Select(f => (int)f.Place.ID)
 				.Distinct();

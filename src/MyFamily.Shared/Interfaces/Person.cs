@@ -112,7 +112,15 @@ namespace MyFamily.Shared.Interfaces
 		/// </summary>
 		public bool HasPlaces
 		{
-			get { return Facts.GetAll().Concat(Relationships.SelectMany(r => r.Facts.GetAll())).Any(f => f.Place != null); }
+			get { return GetFactsWithRelationships(this).Any(f => f.Place != null); }
+		}
+
+		/// <summary>
+		/// Gets the facts of the person and of the person's relationships.
+		/// </summary>
+		internal static IEnumerable<IFact> GetFactsWithRelationships(IPerson person)
+		{
+			return person.Facts.GetAll().Concat(person.GetRelationships(false).SelectMany(r => r.Facts.GetAll()));
 		}
 
 		private static IFact Find(FactContainer facts, string type)
