@@ -143,9 +143,8 @@ namespace FTM.UI.Places
 			if (_placeManager != null)
 			{
 				var places = new System.Collections.Generic.List<IPlace>(_placeManager.GetChildren(_place));
-				// Sorted by unformatted full name, while the async load sorts by display name, so
-				// the two orders can differ.
-				places.Sort((x, y) => string.Compare(x.Name.ToString(), y.Name.ToString()));
+				// Sorted by the children's display name, as the async load sorts them.
+				places.Sort((x, y) => string.Compare(x.Name.ToString("SP"), y.Name.ToString("SP")));
 
 				foreach (var place in places)
 				{

@@ -31,6 +31,9 @@ namespace FTM.UI.Places
 			
 			Loaded += PlacesListView_Loaded;
 			Unloaded+= PlacesListView_Unloaded;
+			// The Windows Forms host is disposed when the dispatcher shuts down, not on unload,
+			// because the view may be loaded again and shows the hosted PictureBox then.
+			Dispatcher.ShutdownStarted += (s, e) => _winFormHost.Dispose();
 
         }
 
@@ -48,8 +51,6 @@ namespace FTM.UI.Places
 				DependencyPropertyDescriptor.FromProperty(ScrollViewer.ComputedVerticalScrollBarVisibilityProperty, typeof(ScrollViewer))
 					.RemoveValueChanged(_scrollViewer, VerticalScrollBarIsChanged);
 			}
-            // Disposing the Windows Forms host on unload releases the hosted PictureBox.
-            _winFormHost.Dispose();
 		}
 
 		private void timer_Tick(object sender, EventArgs e)

@@ -442,9 +442,9 @@ namespace FTM.UI.Places {
                 if (_places == null) {
                     LoadPlacesAsync().ContinueWith(task => {
                         Items = _places;
-                        // A cancelled load leaves _places null so that the next activation loads
-                        // it again.
-                        if (_cancellationToken.IsCancellationRequested) {
+                        // A faulted or cancelled load leaves _places null so that the next
+                        // activation loads it again.
+                        if (task.IsFaulted || _cancellationToken.IsCancellationRequested) {
                             _places = null;
                             return;
                         }
@@ -457,7 +457,7 @@ namespace FTM.UI.Places {
                         _selectedPlaceNode = SelectedItem;
                         RaisePropertyChanged(nameof(CountLabel));
                         RaisePropertyChanged("Count");
-                    }, _cancellationToken.Token);
+                    }, _cancellationToken.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
                 }
                 else {
                     ProgressLoaded = true;
@@ -822,8 +822,8 @@ namespace FTM.UI.Places {
             var ct = _cancellationToken.Token;
             ProgressLoaded = true;
             var actualItems = Items;
-            WeakEventManagerHelper.DisableCleanup(true);
             var weakEventManCleanupState = WeakEventManagerHelper.IsCleanupDisable;
+            WeakEventManagerHelper.DisableCleanup(true);
             try {
                 // The bound collection is detached while every node expands, and reattached in the
                 // finally block even when cancelled or failing. The view therefore never sees the
@@ -977,6 +977,7 @@ namespace FTM.UI.Places {
             var matchedPlaceValue = _matchingEnumerator.Current;
             if (matchedPlaceValue == null) {
                 // Nothing to search
+                _searching = false;
                 return;
             }
             if (matchedPlaceValue.Parent != null) {

@@ -15,11 +15,13 @@ namespace FTM.UI.Places
 		/// <param name="item">The item in the tree.</param>
 		public static void BringTreeViewItemIntoView(this System.Windows.Controls.TreeView treeView, PlacesViewModel pvm, TreeViewItemViewModel item)
 		{
-			// The static state is cleared at the start of each call, so a new request drops any
-			// older walk still waiting for a generator.
+			// The static state is cleared at the start of each call, with the handlers of any older
+			// walk still waiting for a generator, so a new request drops that walk.
 			if (pvm?.Items == null || treeView == null)
 				return;
 
+			foreach (var generator in _dictItems.Keys)
+				generator.StatusChanged -= OnItemContainerGeneratorStatusChanged;
 			_dictItems.Clear();
 			BringTreeViewItemIntoViewImpl(treeView, pvm, item);
 		}
@@ -52,6 +54,8 @@ namespace FTM.UI.Places
 
 		private static void BringItem(System.Windows.Controls.ItemsControl itemsControl, int index)
 		{
+			// Removed first, so a generator that BringNextNode already subscribed gets one handler.
+			itemsControl.ItemContainerGenerator.StatusChanged -= OnItemContainerGeneratorStatusChanged;
 			itemsControl.ItemContainerGenerator.StatusChanged += OnItemContainerGeneratorStatusChanged;
 			// A generator is registered only once, so a later index for the same generator is
 			// ignored until the entry is removed.

@@ -8,10 +8,8 @@ namespace FTM.Shared.Helpers
 	/// </summary>
 	public static class WeakEventManagerHelper
 	{
-		private static bool _isDisabled;
-
 		/// <summary>
-		/// Gets whether the cleanup was disabled before the last switch, so that a caller can switch it back.
+		/// Gets whether the cleanup is disabled.
 		/// </summary>
 		public static bool IsCleanupDisable { get; private set; }
 
@@ -23,8 +21,7 @@ namespace FTM.Shared.Helpers
 		{
 			typeof(WeakEventManager).GetMethod("SetCleanupEnabled", BindingFlags.Static | BindingFlags.NonPublic)
 				.Invoke(null, new object[] { !disable });
-			IsCleanupDisable = _isDisabled;
-			_isDisabled = disable;
+			IsCleanupDisable = disable;
 		}
 	}
 }
