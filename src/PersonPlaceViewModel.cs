@@ -67,7 +67,7 @@ namespace FTM.UI.Places
 				// manager is asked by ID.
 				if (Person is IPerson2)
 					return ((IPerson2)Person).HasPlaces;
-				return _placeManager.PersonHasAssociatedPlaces((int)Person.ID);
+				return _placeManager.PersonHasAssociatedPlaces(Person.ID);
 			}
 		}
 
@@ -149,14 +149,13 @@ namespace FTM.UI.Places
 					{
 						// Copies each System.Drawing colour into a WPF colour channel by channel,
 						// alpha included, because WPF brushes cannot use the System.Drawing type.
-						System.Windows.Media.Color colorGroup = new SysColor
+						_colors.Add(new SysColor
 						{
 							R = c.R,
 							G = c.G,
 							B = c.B,
 							A = c.A
-						};
-						_colors.Add(colorGroup);
+						});
 					}
 				}
 				return _colors;
@@ -224,7 +223,7 @@ namespace FTM.UI.Places
 			return Task.Run<IEnumerable<PlaceViewModel>>(() =>
 			{
 				List<PlaceViewModel> children = new List<PlaceViewModel>();
-				foreach (var placeId in _placeManager.GetPlacesAssociatedWithPerson((int)Person.ID))
+				foreach (var placeId in _placeManager.GetPlacesAssociatedWithPerson(Person.ID))
 				{
 					var childPlace = PlaceViewModel.CreateInstance(this, _mainViewModel, _placeManager.Get((PlaceID)placeId), null);
 					// On cancellation the task returns null rather than a partial list.

@@ -126,9 +126,7 @@ namespace FTM.UI.Places
 			if (!code.HasValue)
                 return new UnresolvedPlaceViewModel(parent, mainViewModel, place, placeManager);
 
-			code = place.Code;
-			int temp = -1;
-			if (code < temp)
+			if (code < -1)
                 return new PartiallyResolvedPlaceViewModel(parent, mainViewModel, place, placeManager);
 
 			return new ResolvedPlaceViewModel(parent, mainViewModel, place, placeManager);

@@ -396,7 +396,7 @@ namespace FTM.UI.Places {
                     }
                     var places = new List<PlaceViewModel>();
                     foreach (var placeDB in ((IFtmPlaceManager)_placeManager).DbManager.EnumerateAllObjectsUsingNonMainDbAccessor()) {
-                        var place = PlaceViewModel.CreateInstance(null, this, _placeManager.Get((PlaceID)placeDB.ID), _placeManager);
+                        var place = PlaceViewModel.CreateInstance(null, this, _placeManager.Get(placeDB.ID), _placeManager);
                         places.Add(place);
                         if (_cancellationToken != null && _cancellationToken.IsCancellationRequested) {
                             return null;
@@ -1005,7 +1005,7 @@ namespace FTM.UI.Places {
             _searchDir = dir;
 
             if (SelectedItem != null) {
-                ((TreeViewItemViewModel)SelectedItem).IsSelected = false;
+                SelectedItem.IsSelected = false;
             }
             if (_matchingEnumerator.ReverseEnumeratorDirection && dir == SearchDirection.Backward ||
                 !_matchingEnumerator.ReverseEnumeratorDirection && dir == SearchDirection.Forward) {

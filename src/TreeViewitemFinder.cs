@@ -37,15 +37,14 @@ namespace FTM.UI.Places
 		{
 			try
 			{
-				var tv = treeView;
 				// Holds one index per level, from the root down to the item; each level is brought
 				// into view after its parent's container exists.
 				_indexes = BuildIndexList(pvm, item);
 				_lastIndex = 0;
-				BringItem(tv, _indexes[0]);
+				BringItem(treeView, _indexes[0]);
 				// StatusChanged only fires when containers are generated again, so the first level
 				// is also tried at once for the case where they already exist.
-				BringNextNode(tv.ItemContainerGenerator);	// if node is already generated (i.e. StatusChanged won't get called)
+				BringNextNode(treeView.ItemContainerGenerator);	// if node is already generated (i.e. StatusChanged won't get called)
 			}
 			catch { }
 
@@ -119,7 +118,7 @@ namespace FTM.UI.Places
 
 		private static int GetIndex(PlacesViewModel pvm, TreeViewItemViewModel vm)
 		{
-			object viewModel = (object)vm.Parent ?? (object)pvm;
+			object viewModel = (object)vm.Parent ?? pvm;
 			if (viewModel is TreeViewItemViewModel)
 			{
 				TreeViewItemViewModel item = (TreeViewItemViewModel)viewModel;
