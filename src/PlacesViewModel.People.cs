@@ -36,11 +36,11 @@ namespace FTM.UI.Places
 				return people;
 			}).IgnoreExceptions();
 			// As for places, the bound collections are set on the UI context and a fault is rethrown.
-			return resultTask.ContinueWith(task2 =>
+			return resultTask.ContinueWith(loadTask =>
 			{
-				if (!task2.IsFaulted)
+				if (!loadTask.IsFaulted)
 				{
-					_people = task2.Result != null ? new SortedObservableCollection<TreeViewItemViewModel>((x, y) => string.Compare((x as PersonPlaceViewModel).Name, (y as PersonPlaceViewModel).Name), task2.Result.OrderBy(x => x.Name)) : null;
+					_people = loadTask.Result != null ? new SortedObservableCollection<TreeViewItemViewModel>((x, y) => string.Compare((x as PersonPlaceViewModel).Name, (y as PersonPlaceViewModel).Name), loadTask.Result.OrderBy(x => x.Name)) : null;
 					Items = _people;
 					ProgressLoaded = false;
 				}
@@ -48,7 +48,7 @@ namespace FTM.UI.Places
 				{
 					Items = null;
 					ProgressLoaded = false;
-					throw task2.Exception.InnerException;
+					throw loadTask.Exception.InnerException;
 				}
 			}, _cancellationToken.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).IgnoreExceptions();
 		}

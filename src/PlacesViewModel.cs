@@ -416,18 +416,18 @@ namespace FTM.UI.Places {
             // This continuation runs on the UI context because it assigns bound collections. A
             // fault clears Items and is rethrown into the ignored task, so callers continuing with
             // OnlyOnRanToCompletion never run.
-            return resultTask.ContinueWith(task2 => {
-                if (!task2.IsFaulted) {
+            return resultTask.ContinueWith(loadTask => {
+                if (!loadTask.IsFaulted) {
                     // The sorted collection keeps later insertions ordered by Name. The initial
                     // sequence is also pre-sorted by Name.
-                    _places = task2.Result != null ? new SortedObservableCollection<TreeViewItemViewModel>((x, y) => string.Compare((x as PlaceViewModel).Name, (y as PlaceViewModel).Name), task2.Result.OrderBy(x => x.Name)) : null;
+                    _places = loadTask.Result != null ? new SortedObservableCollection<TreeViewItemViewModel>((x, y) => string.Compare((x as PlaceViewModel).Name, (y as PlaceViewModel).Name), loadTask.Result.OrderBy(x => x.Name)) : null;
                     Items = _places;
                     ProgressLoaded = false;
                 }
                 else {
                     Items = null;
                     ProgressLoaded = false;
-                    throw task2.Exception.InnerException;
+                    throw loadTask.Exception.InnerException;
                 }
             }, _cancellationToken.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).IgnoreExceptions();
         }

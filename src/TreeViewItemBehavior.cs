@@ -84,10 +84,10 @@ namespace FTM.UI.Places
 				return pvm;
 			// Only MyTreeViewItem is walked upward, so a plain TreeViewItem without the
 			// PlacesViewModel as data context gives null.
-			FrameworkElement element2 = (element as MyTreeViewItem)?.GetVisualParent();
-			if (element2 == null)
+			FrameworkElement parent = (element as MyTreeViewItem)?.GetVisualParent();
+			if (parent == null)
 				return null;
-			return GetPlacesViewModel(element2);
+			return GetPlacesViewModel(parent);
 		}
 	}
 }

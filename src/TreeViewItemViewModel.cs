@@ -276,8 +276,8 @@ namespace FTM.UI.Places
                 yield break;
 
             foreach (TreeViewItemViewModel child in rootItem.Children)
-                foreach (TreeViewItemViewModel bran in EnumerateAllItems(child))
-                    yield return bran;
+                foreach (TreeViewItemViewModel descendant in EnumerateAllItems(child))
+                    yield return descendant;
             
         }
 
@@ -305,10 +305,10 @@ namespace FTM.UI.Places
             if (!this.HasDummyChild)
                 return;
 
-            var waiting = await InnerLoadChildrenAsync(ct);
+            var loadedChildren = await InnerLoadChildrenAsync(ct);
             // A null result or a cancellation leaves the placeholder in place, so a later expand
             // tries the load again.
-            if (ct.IsCancellationRequested || waiting == null)
+            if (ct.IsCancellationRequested || loadedChildren == null)
                 return;
 
             // Checked again after the await, because another expand may have loaded the children
@@ -317,7 +317,7 @@ namespace FTM.UI.Places
            
             {
                 Children.Clear();
-                this.Children.AddRange(waiting);
+                this.Children.AddRange(loadedChildren);
             }
         }
 
